@@ -675,5 +675,74 @@ namespace GATTBrowser
 
             return (ret);
         }
+
+        /// <summary>
+        /// 接続間隔範囲解析
+        /// </summary>
+        private string AdvData_PeripheralConnectionIntervalRange_Analysis(byte[] data)
+        {
+            if (data.Length < 4)
+            {
+                return "-";
+            }
+            // Two little-endian values in units of 1.25 ms: the minimum, then the maximum.
+            // 0xFFFF means no specific value. Example: 06 00 18 00 gives 7.5 ms and 30 ms.
+            string ret = "";
+            string[] labels = { "Min: ", "Max: " };
+            for (int i = 0; i < 2; i++)
+            {
+                int value = data[i * 2] + (data[i * 2 + 1] << 8);
+                ret += "\"" + labels[i] + ((value == 0xFFFF) ? "No specific value" : (value * 1.25).ToString() + " ms") + "\", ";
+            }
+            //後ろにくっ付いたスペースを削除
+            return ret.Substring(0, ret.Length - 2);
+        }
+
+        /// <summary>
+        /// デバイスアドレス解析
+        /// </summary>
+        private string AdvData_BluetoothDeviceAddress_Analysis(byte[] data)
+        {
+            string ret = "";
+            // Each address is 6 bytes, least significant byte first. It is shown most significant
+            // byte first, as the scan list shows it.
+            for (int i = 0; i + 6 <= data.Length; i += 6)
+            {
+                ret += "\"" + String.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}",
+                    data[i + 5], data[i + 4], data[i + 3], data[i + 2], data[i + 1], data[i]) + "\", ";
+            }
+            if (ret.Length < 2)
+            {
+                return "-";
+            }
+            //後ろにくっ付いたスペースを削除
+            return ret.Substring(0, ret.Length - 2);
+        }
+
+        /// <summary>
+        /// 外観解析
+        /// </summary>
+        private string AdvData_Appearance_Analysis(byte[] data, int length)
+        {
+            if (length < 2)
+            {
+                return "-";
+            }
+            Utiilty ut = new Utiilty();
+            return "\"" + ut.GATT_Appearance2String(data) + "\"";
+        }
+
+        /// <summary>
+        /// アドバタイズ間隔解析
+        /// </summary>
+        private string AdvData_AdvertisingInterval_Analysis(byte[] data, int length)
+        {
+            if (length < 2)
+            {
+                return "-";
+            }
+            // A little-endian value in units of 0.625 ms. Example: A0 00 gives 100 ms.
+            return "\"" + ((data[0] + (data[1] << 8)) * 0.625).ToString() + " ms\"";
+        }
     }
 }

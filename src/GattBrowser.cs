@@ -45,6 +45,25 @@ namespace GATTBrowser
         public string bda { get; set; }
         public AdvertisingData instance { get; set; }
     }
+    /// <summary>
+    /// One AD structure row of the advertising data window.
+    /// </summary>
+    public class ListBoxAdvDataItem
+    {
+        public string length_rawdata { get; set; }
+        public string ad_type_rawdata { get; set; }
+        public string ad_type { get; set; }
+        public string ad_data_rawdata { get; set; }
+        public string ad_data { get; set; }
+    }
+    /// <summary>
+    /// One entry of the custom service and characteristic name table in Utiilty.
+    /// </summary>
+    public class GATT_CustomService
+    {
+        public Guid guid { get; set; }
+        public string name { get; set; }
+    }
     public enum ComboBoxDataFormat { HEX, TEXT };
     public enum ServiceListItemType
     {

@@ -196,7 +196,7 @@ namespace GATTBrowser
         {
             // advDataOpendWindow is shared with each sub-window through advDataOpendWindowList.
             // Closing a window must not take it out of this list during the foreach, or
-            // enumeration fails.
+            // enumeration fails, so the list is emptied after the loop.
             foreach(var subwindow in advDataOpendWindow)
             {
                 // This flag is set before Close so the sub-window can tell a close forced by the
@@ -204,6 +204,7 @@ namespace GATTBrowser
                 subwindow.instance.isAdvDataWinClosing_fromMainWindow = true;
                 subwindow.instance.Close();
             }
+            advDataOpendWindow.Clear();
 
             // While any Services window still holds a connection, closing only hides the main
             // window and cancels the close, so the connection windows keep a live owner. The

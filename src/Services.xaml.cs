@@ -43,8 +43,6 @@ namespace GATTBrowser
         List<CharacteristicOpenedWindow> charcteristicOpendWindow = new List<CharacteristicOpenedWindow>();
         Utiilty util = new Utiilty();
 
-        bool connection_timeout = false;
-
         // GATT Device Services Characteristic
         public Characteristic characteristicWindow;
 
@@ -224,8 +222,8 @@ namespace GATTBrowser
                     foreach (CharacteristicOpenedWindow item in charcteristicOpendWindow)
                     {
                         // Open detail windows are matched by their position in serviceList, not by
-                        // the item itself. After a refresh rebuilds the list, a stored index can
-                        // refer to a different row.
+                        // the item itself. A refresh or a disconnect closes them before the list
+                        // changes, so a stored index always refers to its own row.
                         if (item.index == serviceList.IndexOf((ServiceListItem)b.DataContext))
                         {
                             isFoundHitChar = true;
@@ -328,6 +326,7 @@ namespace GATTBrowser
             // so it resets them itself.
             isConnectProcessing = true;     // 接続後に、デバイスの検索を確実に1回だけ実行するためのフラグ
             isSearchedServices = false;
+            serviceList.Clear();
             if (view != null)
             {
                 view.GroupDescriptions.Clear();
@@ -467,16 +466,11 @@ namespace GATTBrowser
                 }
                 else
                 {
-                    // Disconnect nulls the device and resets the button to "Connect" only while
-                    // this flag is set. On the other error paths the device reference stays
-                    // non-null, so the Disconnect button tries Disconnect again instead of
-                    // Connect.
-                    connection_timeout = true;
                     ret = ConnectionProcessStatus.ServiceError;
                 }
 
                 // Characteristic and descriptor failures still go through the grouping and the
-                // "Connected." status above before they are torn down here.
+                // "Connected." status above before Disconnect ends them "Disconnected.".
                 if (ret != ConnectionProcessStatus.Success)
                 {
                     mainWindow.AdvertisingDevices_Clear();
@@ -511,6 +505,9 @@ namespace GATTBrowser
             {
                 if (isDisconnectProcessed == false)
                 {
+                    // Characteristic windows close before the services they use are released.
+                    CharacteristicWindow_Closing();
+
                     // Only Service rows hold a GattDeviceService to release. Characteristic and
                     // descriptor rows belong to those services.
                     foreach (ServiceListItem item in serviceList)
@@ -524,20 +521,14 @@ namespace GATTBrowser
                     isDisconnectProcessed = true;
 
                     bluetoothLeConnectedDevice.Dispose();
-                    // When this flag is clear, the device is disposed but
-                    // bluetoothLeConnectedDevice keeps the reference and the UI is not reset here.
-                    if (connection_timeout == true)
-                    {
-                        bluetoothLeConnectedDevice = null;
-                        this.TextBlockStatus.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
-                        this.TextBlockStatus.Text = "Disconnected.";
-                        ButtonDisconnect.Content = "Connect";
-                        ButtonDisconnect.IsEnabled = true;
-                        ButtonDisconnect.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.White);
-
-                        connection_timeout = false;
-
-                    }
+                    // Every way a connection ends, from the Disconnect button, an error while
+                    // connecting or the device going away, leaves the window disconnected.
+                    bluetoothLeConnectedDevice = null;
+                    this.TextBlockStatus.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
+                    this.TextBlockStatus.Text = "Disconnected.";
+                    ButtonDisconnect.Content = "Connect";
+                    ButtonDisconnect.IsEnabled = true;
+                    ButtonDisconnect.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.White);
                 }
             }
         }
@@ -545,6 +536,28 @@ namespace GATTBrowser
         #endregion
 
         #region "Bluetooth device event procedure"
+        /// <summary>
+        /// This runs on a Bluetooth event thread. When the device of the current connection goes
+        /// away, the window ends disconnected. A drop while the services are being walked is left
+        /// to Connect, whose failing GATT calls end it the same way.
+        /// </summary>
+        private void ConnectionStatusChanged(BluetoothLEDevice sender, Object e)
+        {
+            this.Dispatcher.Invoke(() =>
+            {
+                if (sender != bluetoothLeConnectedDevice || isConnectProcessing == true ||
+                    sender.ConnectionStatus != BluetoothConnectionStatus.Disconnected)
+                {
+                    return;
+                }
+
+                Disconnect();
+
+                viewModel.button_refresh_service_isenabled = false;
+                this.ButtonRefreshService.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.White);
+            });
+        }
+
         /// <summary>
         /// This runs on a Bluetooth event thread, so the button colour change is marshalled through
         /// the Dispatcher. It only enables Refresh and does not reload the list itself.
@@ -594,7 +607,7 @@ namespace GATTBrowser
 
             if (prop == GattCharacteristicProperties.None)
             {
-                s = "None";
+                return "None";
             }
             else
             {
@@ -643,8 +656,8 @@ namespace GATTBrowser
             }
 
 
-            // Drops the trailing ", " after the last flag name. Every branch, including "None",
-            // must leave at least two characters, or Substring gets a negative length and throws.
+            // Drops the trailing ", " after the last flag name. "None" has returned above, and
+            // every other value adds at least one flag name.
             // For example, Read plus Notify (0x12) builds "Read, Notify, " and returns "Read,
             // Notify".
             return s.Substring(0, s.Length - 2);
@@ -675,8 +688,9 @@ namespace GATTBrowser
         {
             // RefreshService reuses the current device without reconnecting. The list is cleared
             // only if a grouped view already exists, otherwise new items would be added after the
-            // old ones.
+            // old ones. Characteristic windows are closed first, as their rows go away.
             isSearchedServices = false;
+            CharacteristicWindow_Closing();
             if (view != null)
             {
                 serviceList.Clear();
@@ -724,6 +738,8 @@ namespace GATTBrowser
                                 {
                                     item2.type = ServiceListItemType.ServiceChanged;
                                 }
+                                item2.LocalName = connectionDevice.name;
+                                item2.Bda = connectionDevice.bda;
                                 serviceList.Add(item2);
 
                                 var result3 = await chara.GetDescriptorsAsync();
