@@ -583,12 +583,11 @@ namespace GATTBrowser
         }
 
         /// <summary>
-        /// 2バイトバイト配列をGUIDに変換
+        /// 2バイトバイト配列をGUIDに変換 (Bluetooth base UUID)
         /// </summary>
         private Guid ByteArrayToGuid(byte[] data)
         {
-            const int int16size = 16;
-            byte[] Guid = new byte[int16size];
+            byte[] Guid = new Guid("00000000-0000-1000-8000-00805F9B34FB").ToByteArray();
             Guid[0] = data[0];
             Guid[1] = data[1];
             return (new Guid(Guid));

@@ -92,8 +92,6 @@ namespace GATTBrowser
             // SetWindowLongを使ってスタイルを設定することで、最大化ボタンを消す
             SetWindowLong(hWnd, GWL_STYLE, style);
 
-            base.OnSourceInitialized(e);
-
             hwndSource = PresentationSource.FromVisual(this) as System.Windows.Interop.HwndSource;
             if (hwndSource != null)
             {
@@ -477,10 +475,11 @@ namespace GATTBrowser
                     Disconnect();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 mainWindow.AdvertisingDevices_Clear();
                 Disconnect();
+                MessageBox.Show(ex.Message.ToString(), "Error. (0x" + ex.HResult.ToString("X") + ")");
             }
             finally
             {
@@ -688,11 +687,19 @@ namespace GATTBrowser
         {
             // RefreshService reuses the current device without reconnecting. The list is cleared
             // only if a grouped view already exists, otherwise new items would be added after the
-            // old ones. Characteristic windows are closed first, as their rows go away.
+            // old ones. Characteristic windows are closed first, as their rows go away, and the old
+            // services are released before the new ones are fetched.
             isSearchedServices = false;
             CharacteristicWindow_Closing();
             if (view != null)
             {
+                foreach (ServiceListItem item in serviceList)
+                {
+                    if (item.type == ServiceListItemType.Service)
+                    {
+                        item.service.Dispose();
+                    }
+                }
                 serviceList.Clear();
                 view.GroupDescriptions.Clear();
             }

@@ -12,9 +12,9 @@ namespace GATTBrowser
     {
         /// <summary>
         /// Returns a name for a service, characteristic or descriptor GUID. The standard table is
-        /// tried first. The custom list is consulted only when no 16-bit case matches. Any GUID
-        /// gets some string, at worst "(Unknown service)", so callers never see null from this
-        /// path.
+        /// tried first for a GUID in the Bluetooth base UUID. The custom list is consulted for any
+        /// other GUID, and when no 16-bit case matches. Any GUID gets some string, at worst
+        /// "(Unknown service)", so callers never see null from this path.
         /// </summary>
         public string GATT_UUID2String(Guid guid)
         {
@@ -26,13 +26,16 @@ namespace GATTBrowser
             // sits in a Bluetooth base UUID.
             byte[] bytes = guid.ToByteArray();
 
-            // Only the low 16 bits of the first field are used; every other byte of the GUID is
-            // ignored. Example: 00002A19-0000-1000-8000-00805F9B34FB gives bytes[0] = 0x19 and
+            // Example: 00002A19-0000-1000-8000-00805F9B34FB gives bytes[0] = 0x19 and
             // bytes[1] = 0x2A, so the value is 0x19 + (0x2A << 8) = 0x2A19, "Battery Level".
-            // Because the rest is not checked, a vendor GUID whose first field ends in a listed
-            // value is named from this table and never reaches the custom list. For example, any
-            // GUID starting with xxxx180F would show as "Battery".
             usUUID16 = (ushort)(bytes[0] + (bytes[1] << 8));
+            // A 16-bit value stands only in the base UUID 0000xxxx-0000-1000-8000-00805F9B34FB.
+            // Any other GUID, such as a vendor GUID starting with xxxx180F, goes to the custom list.
+            bytes[0] = bytes[1] = 0;
+            if (new Guid(bytes) != new Guid("00000000-0000-1000-8000-00805F9B34FB"))
+            {
+                return GATT_CustomServiceName_GetString(guid);
+            }
             // The cases are grouped by assigned-number range: 0x18xx services, 0x28xx attribute
             // types, 0x29xx descriptors, and 0x2Axx to 0x2Bxx characteristics. A new entry must
             // use a value not already present, because C# rejects duplicate case labels at compile
@@ -535,7 +538,7 @@ namespace GATTBrowser
                 case 0x2BD9: strName = "Sulfur Hexafluoride Concentration"; break;
 
                 // No standard case matched. The full 128-bit GUID is then compared against the
-                // custom table. Only here do the upper 14 bytes matter.
+                // custom table.
                 default:
                     strName = GATT_CustomServiceName_GetString(guid);
                     break;
