@@ -599,7 +599,7 @@ namespace GATTBrowser
         /// </summary>
         public string GuidToString(Guid guid)
         {
-            Utiilty ut = new Utiilty();
+            Utility ut = new Utility();
             string str = ut.GATT_UUID2String(guid);
 
             str = str.Replace("(", string.Empty);
@@ -727,7 +727,7 @@ namespace GATTBrowser
             {
                 return "-";
             }
-            Utiilty ut = new Utiilty();
+            Utility ut = new Utility();
             return "\"" + ut.GATT_Appearance2String(data) + "\"";
         }
 

@@ -57,7 +57,7 @@ namespace GATTBrowser
         public string ad_data { get; set; }
     }
     /// <summary>
-    /// One entry of the custom service and characteristic name table in Utiilty.
+    /// One entry of the custom service and characteristic name table in Utility.
     /// </summary>
     public class GATT_CustomService
     {

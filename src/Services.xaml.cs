@@ -41,7 +41,7 @@ namespace GATTBrowser
         System.Windows.Data.CollectionView view = null;
         List<ServiceListItem> serviceList = new List<ServiceListItem>();
         List<CharacteristicOpenedWindow> charcteristicOpendWindow = new List<CharacteristicOpenedWindow>();
-        Utiilty util = new Utiilty();
+        Utility util = new Utility();
 
         // GATT Device Services Characteristic
         public Characteristic characteristicWindow;

@@ -8,7 +8,7 @@ namespace GATTBrowser
     /// state beyond its fixed custom-name table, so repeated calls with the same input give the
     /// same text.
     /// </summary>
-    class Utiilty
+    class Utility
     {
         /// <summary>
         /// Returns a name for a service, characteristic or descriptor GUID. The standard table is
@@ -897,7 +897,7 @@ namespace GATTBrowser
         }
         
         /// <summary>
-        /// This is a per-instance table, built each time a Utiilty is constructed. Each Guid string
+        /// This is a per-instance table, built each time a Utility is constructed. Each Guid string
         /// is parsed at construction, so a malformed entry makes the constructor throw
         /// FormatException. The list is searched in order, and only the full 128-bit value is
         /// matched. The names cover services and their characteristics alike, because the same

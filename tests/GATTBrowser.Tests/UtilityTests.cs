@@ -3,9 +3,9 @@ using Xunit;
 
 namespace GATTBrowser.Tests
 {
-    public class UtiiltyTests
+    public class UtilityTests
     {
-        Utiilty util = new Utiilty();
+        Utility util = new Utility();
 
         [Theory]
         // A standard 16-bit UUID in the Bluetooth base UUID.
