@@ -34,11 +34,11 @@ namespace GATTBrowser
             // turn 76 into 0x4C00 = 19456, which has no case and falls to the default. The result
             // always lies in 0..65535, because each byte is 0..255 and the shift cannot overflow
             // an int.
-            var Manu_BytesISO = data[0] + (data[1] << 8);       // LittleEndian
+            var manufacturerId = data[0] + (data[1] << 8);       // LittleEndian
             // Each case returns straight away, so the first matching label decides the text.
             // Values above the last case, and any value with no case of its own, get the default
             // placeholder.
-            switch (Manu_BytesISO)
+            switch (manufacturerId)
             {
                 case 0: return "\"Ericsson Technology Licensing\"";
                 case 1: return "\"Nokia Mobile Phones\"";

@@ -27,7 +27,7 @@ namespace GATTBrowser
         private static extern int AppendMenu(
         IntPtr hMenu, int Flagsw, int IDNewItem, string lpNewItem);
 
-        public List<AdvertisingDataOpenedWindow> advDataOpendWindowList { get; set; }
+        public List<AdvertisingDataOpenedWindow> advDataOpenedWindowList { get; set; }
         public bool isAdvDataWinClosing_fromMainWindow { get; set; } = false;
 
         public ObservableCollection<ListBoxAdvDataItem> advDataList = new ObservableCollection<ListBoxAdvDataItem>();
@@ -82,12 +82,12 @@ namespace GATTBrowser
                     // between windows and is cleared after the loop rather than changed during the
                     // foreach, which would throw. isAdvDataWinClosing is set first so that each
                     // Closing handler does not remove entries while the loop is still running.
-                    foreach (var eachWindow in advDataOpendWindowList)
+                    foreach (var eachWindow in advDataOpenedWindowList)
                     {
                         eachWindow.instance.isAdvDataWinClosing = true;
                         eachWindow.instance.Close();
                     }
-                    advDataOpendWindowList.Clear();
+                    advDataOpenedWindowList.Clear();
                 }
             }
             // Returning zero without setting handled lets standard system commands such as move
@@ -108,7 +108,7 @@ namespace GATTBrowser
             // windows can be told apart.
             AdvertisingDataWindow.Title += " [" + item.name + " : " + item.bda + "]";
             // The device address is the key used to find this window's entry in
-            // advDataOpendWindowList when the window closes.
+            // advDataOpenedWindowList when the window closes.
             this.advDataWinBDA = item.bda;
             AdvertisingDataAnalysis(item);
         }
@@ -125,11 +125,11 @@ namespace GATTBrowser
             {
                 // The list is modified inside this index loop, so the entry after a removed item
                 // is not checked.
-                for (int i = 0; i < advDataOpendWindowList.Count; i++)
+                for (int i = 0; i < advDataOpenedWindowList.Count; i++)
                 {
-                    if (advDataOpendWindowList[i].bda == this.advDataWinBDA)
+                    if (advDataOpenedWindowList[i].bda == this.advDataWinBDA)
                     {
-                        advDataOpendWindowList.Remove(advDataOpendWindowList[i]);
+                        advDataOpenedWindowList.Remove(advDataOpenedWindowList[i]);
                     }
                 }
             }
@@ -587,10 +587,10 @@ namespace GATTBrowser
         /// </summary>
         private Guid ByteArrayToGuid(byte[] data)
         {
-            byte[] Guid = new Guid("00000000-0000-1000-8000-00805F9B34FB").ToByteArray();
-            Guid[0] = data[0];
-            Guid[1] = data[1];
-            return (new Guid(Guid));
+            byte[] GuidData = new Guid("00000000-0000-1000-8000-00805F9B34FB").ToByteArray();
+            GuidData[0] = data[0];
+            GuidData[1] = data[1];
+            return (new Guid(GuidData));
         }
 
 

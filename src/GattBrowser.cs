@@ -29,7 +29,7 @@ namespace GATTBrowser
     /// <summary>
     /// Pairs a scanned device with the services window opened for it.
     /// </summary>
-    public class ConnecedDeviceItem
+    public class ConnectedDeviceItem
     {
         public Services servicesWindowInstance { get; set; }
         public ListViewScanItem connectedDevice { get; set; }

@@ -30,8 +30,8 @@ namespace GATTBrowser
             new ObservableCollection<ListViewScanItem>();
 
         // Connected devices list
-        public List<ConnecedDeviceItem> conDevices =
-            new List<ConnecedDeviceItem>();
+        public List<ConnectedDeviceItem> conDevices =
+            new List<ConnectedDeviceItem>();
 
 		// BluetoothLEAdvertisementWatcher object
 		private static object syncobj = new object();
@@ -53,7 +53,7 @@ namespace GATTBrowser
 
         private bool mainWindowClosing = false;
 
-        private List<AdvertisingDataOpenedWindow> advDataOpendWindow =
+        private List<AdvertisingDataOpenedWindow> advDataOpenedWindow =
             new List<AdvertisingDataOpenedWindow>();
 
         // Window style
@@ -194,17 +194,17 @@ namespace GATTBrowser
         +*****************************************************************/
         protected virtual void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // advDataOpendWindow is shared with each sub-window through advDataOpendWindowList.
+            // advDataOpenedWindow is shared with each sub-window through advDataOpenedWindowList.
             // Closing a window must not take it out of this list during the foreach, or
             // enumeration fails, so the list is emptied after the loop.
-            foreach(var subwindow in advDataOpendWindow)
+            foreach(var subwindow in advDataOpenedWindow)
             {
                 // This flag is set before Close so the sub-window can tell a close forced by the
                 // main window apart from the user closing it.
                 subwindow.instance.isAdvDataWinClosing_fromMainWindow = true;
                 subwindow.instance.Close();
             }
-            advDataOpendWindow.Clear();
+            advDataOpenedWindow.Clear();
 
             // While any Services window still holds a connection, closing only hides the main
             // window and cancels the close, so the connection windows keep a live owner. The
@@ -825,7 +825,7 @@ namespace GATTBrowser
 
                     // Each entry pairs the scan item with its Services window.
                     // ConnectedDeviceItemList_Remove takes the entry out again by address.
-                    ConnecedDeviceItem tmpConDev = new ConnecedDeviceItem();
+                    ConnectedDeviceItem tmpConDev = new ConnectedDeviceItem();
                     tmpConDev.servicesWindowInstance = windowServices;
                     tmpConDev.connectedDevice = advDevices[advDevices.IndexOf((ListViewScanItem)button.DataContext)];
                     conDevices.Add(tmpConDev);
@@ -927,17 +927,17 @@ namespace GATTBrowser
             if(0 <= this.ListViewScan.SelectedIndex)
             {
                 ListViewScanItem sel_dev = advDevices[this.ListViewScan.SelectedIndex];
-                bool already_opend = false;
-                foreach (var subWin in advDataOpendWindow)
+                bool already_opened = false;
+                foreach (var subWin in advDataOpenedWindow)
                 {
                     // Only one advertising-data window is opened per address.
                     if (sel_dev.bda == subWin.bda)
                     {
-                        already_opend = true;
+                        already_opened = true;
                     }
                 }
 
-                if(already_opend == false)
+                if(already_opened == false)
                 {
                     AdvertisingData advWindow = new AdvertisingData(sel_dev);
                     advWindow.Top = this.Top + this.Height + 0;
@@ -957,11 +957,11 @@ namespace GATTBrowser
                     AdvertisingDataOpenedWindow newWindow = new AdvertisingDataOpenedWindow();
                     newWindow.bda = sel_dev.bda;
                     newWindow.instance = advWindow;
-                    advDataOpendWindow.Add(newWindow);
+                    advDataOpenedWindow.Add(newWindow);
 
                     // The sub-window receives the shared list so it can remove its own entry when
                     // it closes.
-                    advWindow.advDataOpendWindowList = advDataOpendWindow;
+                    advWindow.advDataOpenedWindowList = advDataOpenedWindow;
                 }
             }
         }

@@ -40,7 +40,7 @@ namespace GATTBrowser
         // CollectionView to manage grouping attribute
         System.Windows.Data.CollectionView view = null;
         List<ServiceListItem> serviceList = new List<ServiceListItem>();
-        List<CharacteristicOpenedWindow> charcteristicOpendWindow = new List<CharacteristicOpenedWindow>();
+        List<CharacteristicOpenedWindow> characteristicOpenedWindow = new List<CharacteristicOpenedWindow>();
         Utility util = new Utility();
 
         // GATT Device Services Characteristic
@@ -171,7 +171,7 @@ namespace GATTBrowser
                 return;
             }
 
-            // Close letecterristics windows
+            // Close characteristics windows
             CharacteristicWindow_Closing();
 
             mainWindow.ConnectedDeviceItemList_Remove(connectionDevice.bda);
@@ -190,18 +190,18 @@ namespace GATTBrowser
         }
 
         /// <summary>
-        /// Close letecterristics windows
+        /// Close characteristics windows
         /// </summary>
         private void CharacteristicWindow_Closing()
         {
             this.Dispatcher.Invoke(() =>
             {
-                foreach(CharacteristicOpenedWindow item in charcteristicOpendWindow)
+                foreach(CharacteristicOpenedWindow item in characteristicOpenedWindow)
                 {
                     item.instance.isClosedfromServicesWindow = true;
                     item.instance.Close();
                 }
-                charcteristicOpendWindow.Clear();
+                characteristicOpenedWindow.Clear();
             });
         }
         #endregion
@@ -217,7 +217,7 @@ namespace GATTBrowser
                 if (bluetoothLeConnectedDevice != null || ButtonDisconnect.IsEnabled==false)
                 {
                     bool isFoundHitChar = false;
-                    foreach (CharacteristicOpenedWindow item in charcteristicOpendWindow)
+                    foreach (CharacteristicOpenedWindow item in characteristicOpenedWindow)
                     {
                         // Open detail windows are matched by their position in serviceList, not by
                         // the item itself. A refresh or a disconnect closes them before the list
@@ -265,7 +265,7 @@ namespace GATTBrowser
                         wnd.instance = characteristicWindow;
 
                        
-                        charcteristicOpendWindow.Add(wnd);
+                        characteristicOpenedWindow.Add(wnd);
                     }
                 }
             }
@@ -424,8 +424,8 @@ namespace GATTBrowser
                                 var result3 = await chara.GetDescriptorsAsync(BluetoothCacheMode.Uncached);
                                 if (result3.Status == GattCommunicationStatus.Success)
                                 {
-                                    var desciptors = result3.Descriptors;
-                                    foreach (var desc in desciptors)
+                                    var descriptors = result3.Descriptors;
+                                    foreach (var desc in descriptors)
                                     {
                                         ServiceListItem item3 = new ServiceListItem();
                                         item3.ServiceGroupName = item.ServiceGroupName;
@@ -752,8 +752,8 @@ namespace GATTBrowser
                                 var result3 = await chara.GetDescriptorsAsync();
                                 if (result3.Status == GattCommunicationStatus.Success)
                                 {
-                                    var desciptors = result3.Descriptors;
-                                    foreach (var desc in desciptors)
+                                    var descriptors = result3.Descriptors;
+                                    foreach (var desc in descriptors)
                                     {
                                         ServiceListItem item3 = new ServiceListItem();
                                         item3.ServiceGroupName = item.ServiceGroupName;
