@@ -17,8 +17,8 @@ namespace GATTBrowser
         string advDataWinBDA = "";
         HwndSource hwndSource;
 
-        const int WM_SYSCOMMAND = (int)0x112;
-        const int MF_SEPARATOR = (int)0x800;
+        const int WM_SYSCOMMAND = 0x112;
+        const int MF_SEPARATOR = 0x800;
         const int TEST_MENU = 100;
         
         [System.Runtime.InteropServices.DllImport("user32.dll")]
@@ -614,8 +614,7 @@ namespace GATTBrowser
         /// </summary>
         private Guid ByteArrayToGuid128(byte[] data)
         {
-            const int int16Size = 16;
-            byte[] GuidData = new byte[int16Size];
+            byte[] GuidData = new byte[16];
             GuidData[0] = data[12];
             GuidData[1] = data[13];
             GuidData[2] = data[14];

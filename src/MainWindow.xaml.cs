@@ -251,14 +251,9 @@ namespace GATTBrowser
                 // The watcher raises Received on a worker thread. Invoke marshals onto the UI
                 // thread because advDevices is bound to the ListView and must only change there.
                 this.Dispatcher.Invoke(
-                    (Action)(() =>
+                    () =>
                 {
                     ListViewScanItem advDevice = new ListViewScanItem();
-                    // This initial value is always overwritten on the next line.
-                    int rssi = DEF_RSSI_REMOVE_DEVICE_MIN;
-
-                    // RSSI
-                    rssi = eventArgs.RawSignalStrengthInDBm;
 
                     if (BluetoothLEAdvertisementType.ScanResponse != eventArgs.AdvertisementType)
                     {
@@ -397,7 +392,7 @@ namespace GATTBrowser
                     ListViewScan.ItemsSource = advDevices;
 
                     
-                }));
+                });
 
             }
             catch (Exception ex)
@@ -845,10 +840,10 @@ namespace GATTBrowser
             timer = null;
 
             this.Dispatcher.Invoke(
-                (Action)(() =>
+                () =>
                 {
                     advDevices.Remove(advDevices[removeItemNum]);
-                }));
+                });
         }
 
         /* +*****************************************************************
@@ -940,14 +935,14 @@ namespace GATTBrowser
                 if(already_opened == false)
                 {
                     AdvertisingData advWindow = new AdvertisingData(sel_dev);
-                    advWindow.Top = this.Top + this.Height + 0;
+                    advWindow.Top = this.Top + this.Height;
                     // The window is placed below the main window and pulled back inside the work
                     // area when it would run past the bottom or right edge.
                     if (advWindow.Top >= SystemParameters.WorkArea.Height - advWindow.Height)
                     {
                         advWindow.Top = SystemParameters.WorkArea.Height - advWindow.Height;
                     }
-                    advWindow.Left = this.Left + 0;
+                    advWindow.Left = this.Left;
                     if (advWindow.Left >= SystemParameters.WorkArea.Width - advWindow.Width)
                     {
                         advWindow.Left = SystemParameters.WorkArea.Width - advWindow.Width;

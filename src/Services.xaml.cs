@@ -242,7 +242,7 @@ namespace GATTBrowser
                     {
                         // Open Characteristic window
                         this.characteristicWindow = new Characteristic(serviceList[serviceList.IndexOf((ServiceListItem)b.DataContext)]);
-                        characteristicWindow.Top = this.Top + 0;
+                        characteristicWindow.Top = this.Top;
                         // The detail window opens to the right of this one, overlapping by 10
                         // pixels, and is clamped so it stays inside the work area. For example,
                         // with a 1040-wide work area, a 400-wide child and this window at Left
