@@ -658,7 +658,7 @@ namespace GATTBrowser
             // Only bits 0..4 of the first flags byte are decoded, matching the five entries of
             // AdvFlags. Higher bits and any further bytes are ignored. Example: 0x06 gives "LE
             // General Discoverable Mode", "BR/EDR Not Supported".
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < AdvFlags.Length; i++)
             {
                 if (0 < (data[0] & (1 << i)))
                 {

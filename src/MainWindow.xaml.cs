@@ -169,9 +169,9 @@ namespace GATTBrowser
 
             // These slider settings repeat the XAML and keep it on the -100 to 0 dBm range used by
             // the RSSI filter.
-            SliderRSSI.Value = -100;
-            SliderRSSI.Maximum = 0;
-            SliderRSSI.Minimum = -100;
+            SliderRSSI.Value = DEF_RSSI_THRESHOLD_MIN;
+            SliderRSSI.Maximum = DEF_RSSI_THRESHOLD_MAX;
+            SliderRSSI.Minimum = DEF_RSSI_THRESHOLD_MIN;
             SliderRSSI.SmallChange = 1;
             SliderRSSI.TickFrequency = 1;
         }
@@ -729,11 +729,11 @@ namespace GATTBrowser
                 if (double.TryParse(TextBoxRSSI.Text, out setInput))
                 {
                     /* Normal value */
-                    if (double.Parse(TextBoxRSSI.Text) > 0)
+                    if (double.Parse(TextBoxRSSI.Text) > DEF_RSSI_THRESHOLD_MAX)
                     {
                         TextBoxRSSI.Text = "0";
                     }
-                    else if (double.Parse(TextBoxRSSI.Text) < -100)
+                    else if (double.Parse(TextBoxRSSI.Text) < DEF_RSSI_THRESHOLD_MIN)
                     {
                         TextBoxRSSI.Text = "-100";
                     }
